@@ -218,6 +218,7 @@ public class DoodlePreferences
 		if (!initiliazed) {
 			init();
 		}
+		PlayerPrefs.SetInt("Coins", coins);
 	}
 	#endregion
 }

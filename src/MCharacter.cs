@@ -140,8 +140,8 @@ public class MCharacter : MonoBehaviour
 
     public void UpdateBlood()
     {
-        // Damage always lowers blood by at least 1, because GetDamageValue never returns less than
-        // 1.
+        // A hit lowers blood by at least 1 (blood stops at 0), because GetDamageValue takes any
+        // result under 1 as 1.
         currentBlood -= GetDamageValue();
 
         if (currentBlood < 0)
@@ -201,10 +201,10 @@ public class MCharacter : MonoBehaviour
 
     private int GetDamageValue()
     {
-        // Example: attacker damage 10 plus damageAdd 5 against defence 12 gives 3; a negative
-        // result becomes 1, so a result of exactly 0 still passes through unchanged.
+        // Example: attacker damage 10 plus damageAdd 5 against defence 12 gives 3; any result
+        // under 1 (0 or negative) becomes 1, so a hit always costs at least 1 blood.
         int damage = enermyController.damage + enermyController.damageAdd - defence;
-        if (damage < 0)
+        if (damage < 1)
         {
             damage = 1;
         }
