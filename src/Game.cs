@@ -207,6 +207,7 @@ public class Game : MonoBehaviour
     /// <summary>
     /// While both fighters are Idle and the enemy has blood: out of range it walks to the hero;
     /// in range it attacks every 2 seconds with a random type 0..4, or pins a hero without blood.
+    /// In a cage match each attack also changes its outfit.
     /// </summary>
     private void UpdateEnermy()
     {
@@ -228,6 +229,12 @@ public class Game : MonoBehaviour
         else if (aiTime >= ai_attack_time)
         {
             aiTime = 0;
+
+            // A cage fighter's outfit cycles with every attack.
+            if (DataManager.GetInstance().IsGameTypeIsCage())
+            {
+                ((EnermySimple)enermy).ChangeDress();
+            }
 
             if (hero.IsHpEmpty())
             {

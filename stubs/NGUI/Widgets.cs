@@ -83,7 +83,8 @@ public class UITexture : UIWidget
 }
 
 /// <summary>
-/// A disabled button takes no touch; its normal sprite shows on the sprite of its object.
+/// A touch runs onClick, and the host gives none to a disabled button; the normal sprite shows on
+/// the sprite of its object.
 /// </summary>
 public class UIButton : MonoBehaviour
 {
@@ -104,25 +105,11 @@ public class UIButton : MonoBehaviour
             }
         }
     }
-
-    /// <summary>
-    /// NGUI's touch on the button: runs its onClick while the button is enabled and active;
-    /// returns whether it took the touch.
-    /// </summary>
-    public bool OnClick()
-    {
-        if (!enabled || !gameObject.active)
-        {
-            return false;
-        }
-        EventDelegate.Execute(onClick);
-        return true;
-    }
 }
 
 /// <summary>
-/// A checkbox; toggles of one group (other than 0) under one parent are exclusive. Every change of value runs
-/// onChange, for the toggle that is unchecked too.
+/// A checkbox; toggles of one group (other than 0) under one parent are exclusive. Every change
+/// of value runs onChange, for the toggle that is unchecked too.
 /// </summary>
 public class UIToggle : MonoBehaviour
 {

@@ -55,20 +55,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// The clip now playing, or null.
-        /// </summary>
-        public string clip { get { return playing == null ? null : playing.name; } }
-
         public void CrossFade(string name)
         {
             playing = this[name];
             playing.time = 0;
-        }
-
-        public void Play(string name)
-        {
-            CrossFade(name);
         }
 
         public bool IsPlaying(string name)

@@ -143,22 +143,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Deactivate(GameObject go)
-        {
-            if (building)
-            {
-                return;
-            }
-            foreach (Component c in go.components.ToArray())
-            {
-                Behaviour b = c as Behaviour;
-                if (b != null && b.awoken && b.enabled)
-                {
-                    Call(b, "OnDisable");
-                }
-            }
-        }
-
         /// <summary>
         /// Builds the scene through the host's builder, then wakes every active object.
         /// </summary>
@@ -381,11 +365,9 @@ namespace UnityEngine
         public static float time;
         public static float deltaTime;
         public static float unscaledDeltaTime;
-        public static int frameCount;
 
         internal static void BeginFrame()
         {
-            frameCount++;
             unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             time += deltaTime;

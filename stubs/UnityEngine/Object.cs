@@ -152,16 +152,7 @@ namespace UnityEngine
                 {
                     Engine.Activate(this);
                 }
-                else if (was && !active)
-                {
-                    Engine.Deactivate(this);
-                }
             }
-        }
-
-        public void SetActive(bool value)
-        {
-            active = value;
         }
 
         /// <summary>
@@ -181,10 +172,6 @@ namespace UnityEngine
                 if (!was[i] && all[i].active)
                 {
                     Engine.Wake(all[i]);
-                }
-                else if (was[i] && !all[i].active)
-                {
-                    Engine.Deactivate(all[i]);
                 }
             }
         }

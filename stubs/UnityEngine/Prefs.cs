@@ -73,11 +73,6 @@ namespace UnityEngine
             Values[key] = value.Replace('\n', ' ');
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void DeleteAll()
         {
             Values.Clear();
