@@ -118,6 +118,8 @@ public class DataManager
     private int equippedTattooIndex;
 
     private int[] propValue = new int[4];
+    // the props that the match being played started with
+    private bool[] propInMatch = new bool[4];
 
     private bool haveDressNewSuit;
     private bool haveDressNewBelt;
@@ -487,6 +489,10 @@ public class DataManager
     {
         ComboGold = 0;
         PerfectGold = GetBaseReward() / 2;
+        for (int i = 0; i < propValue.Length; i++)
+        {
+            propInMatch[i] = propValue[i] != 0;
+        }
     }
 
     /// <summary>
@@ -535,11 +541,12 @@ public class DataManager
             PlayerExp += lose_exp;
         }
 
-        // props last one match
+        // the props this match started with end with it; one bought during it is for the next
         for (int i = 0; i < propValue.Length; i++)
         {
-            if (propValue[i] != 0)
+            if (propInMatch[i])
             {
+                propInMatch[i] = false;
                 propValue[i] = 0;
                 SaveInt("PropValue" + i, 0);
             }
