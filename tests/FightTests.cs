@@ -244,6 +244,25 @@ public class FightTests : Fresh
     }
 
     [Fact]
+    public void VideoRewardIsAskedOnlyWhenAVideoIsReady()
+    {
+        Match(100);
+        int requests = Platform.vedioRequests;
+
+        Do("tap:Video0.OnVedioButtonTouch");
+        Assert.Equal(requests, Platform.vedioRequests);
+        Assert.True(Shown("Prop0"));
+
+        Platform.IsVedioReady = true;
+        Do("tap:Video0.OnVedioButtonTouch");
+        Platform.IsVedioReady = false;
+
+        Assert.Equal(requests + 1, Platform.vedioRequests);
+        Assert.False(Shown("Prop0"));
+        Assert.False(Shown("Video0"));
+    }
+
+    [Fact]
     public void PropBoughtInMatchStrengthensTheNextMatch()
     {
         Player hero = Match(100);

@@ -289,7 +289,7 @@ namespace UnityEngine
         public static string loadedLevelName = "";
 
         /// <summary>
-        /// Takes effect at the end of the frame (at once when no frame is running).
+        /// Takes effect at the end of the frame.
         /// </summary>
         public static void LoadLevel(string name)
         {
