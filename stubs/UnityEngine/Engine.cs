@@ -2,7 +2,6 @@
 // animations, LateUpdate, OnGUI, deferred Destroy, level loads) and the scene builders that the
 // host registers. Unity is not on this machine and is not rebuilt; this is a plain replacement.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 

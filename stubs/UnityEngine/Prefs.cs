@@ -4,7 +4,6 @@
 // machine and is not rebuilt; this is a plain replacement.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
