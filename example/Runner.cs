@@ -150,6 +150,11 @@ public static class Runner
         {
             return name + " has no " + method + " wired";
         }
+        if (toggle != null && toggle.onChange.Contains(handler))
+        {
+            // A touch on a toggle checks it, which runs its handlers.
+            return Check(name);
+        }
         object parameter = handler.parameter;
         if (argName != null)
         {
@@ -301,6 +306,7 @@ public static class Runner
             }
         }
         Game game = null;
+        Dress dress = null;
         foreach (GameObject go in Scenes.objects)
         {
             if (go == null || !go.active)
@@ -310,6 +316,10 @@ public static class Runner
             if (game == null)
             {
                 game = go.GetComponent<Game>();
+            }
+            if (dress == null)
+            {
+                dress = go.GetComponent<Dress>();
             }
             string shows = Describe(go);
             if (shows.Length > 0)
@@ -328,6 +338,11 @@ public static class Runner
             screen.Append("game: ").Append(game.gameStatus).Append(", help step ").Append(game.HelpStep)
                 .Append(game.IsInHelp ? " (in help)" : "").Append(Time.timeScale == 0 ? ", paused" : "").Append('\n');
         }
+        if (dress != null && dress.player.gameObject.active)
+        {
+            screen.Append("model: suit=").Append(TextureName(dress.taozhuang)).Append(", tattoo=").Append(TextureName(dress.tato))
+                .Append(", turn=").Append(Number(dress.player.eulerAngles.y)).Append('\n');
+        }
         if (GUILayout.labels.Count > 0)
         {
             screen.Append("gui: ").Append(string.Join(" | ", GUILayout.labels)).Append('\n');
@@ -345,6 +360,15 @@ public static class Runner
     private static string Number(float value)
     {
         return value.ToString("0.00", CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The name of the texture on the object's skinned mesh, or "none".
+    /// </summary>
+    private static string TextureName(GameObject go)
+    {
+        Texture texture = go.GetComponent<SkinnedMeshRenderer>().material.mainTexture;
+        return texture != null ? texture.name : "none";
     }
 
     private static string Describe(GameObject go)
@@ -397,8 +421,31 @@ public static class Runner
                     .Append(" blood=").Append(fighter.currentBlood).Append('/').Append(fighter.maxBlood)
                     .Append(" anger=").Append(fighter.currentAnger).Append('/').Append(fighter.maxAnger)
                     .Append(" attack=").Append(fighter.CurrentAttackType).Append(" step=").Append(fighter.attackStep)
-                    .Append(" at=(").Append(Number(go.transform.position.x)).Append(", ").Append(Number(go.transform.position.z)).Append(')');
+                    .Append(" at=(").Append(Number(go.transform.position.x)).Append(", ").Append(Number(go.transform.position.z)).Append(')')
+                    .Append(" body=").Append(fighter.john1.name).Append(" dress=").Append(TextureName(fighter.taozhuang.gameObject))
+                    .Append(" tattoo=").Append(TextureName(fighter.tattoo.gameObject));
             }
+        }
+        // What fitting to the screen changes.
+        if (go.GetComponent<AdjustPositionX>() != null)
+        {
+            shows.Append(" x=").Append(Number(go.transform.localPosition.x));
+            if (sprite != null)
+            {
+                shows.Append(" width=").Append(sprite.width);
+            }
+            UIGrid grid = go.GetComponent<UIGrid>();
+            if (grid != null)
+            {
+                shows.Append(" cell=").Append(Number(grid.cellWidth));
+            }
+        }
+        if (go.GetComponent<UIViewport>() != null)
+        {
+            Camera camera = go.GetComponent<Camera>();
+            shows.Append(" rect=(").Append(Number(camera.rect.x)).Append(", ").Append(Number(camera.rect.y)).Append(", ")
+                .Append(Number(camera.rect.width)).Append(", ").Append(Number(camera.rect.height))
+                .Append(") size=").Append(Number(camera.orthographicSize));
         }
         return shows.ToString();
     }

@@ -109,14 +109,17 @@ public static class Scenes
 
     /// <summary>
     /// A tab of a row: the toggles under one parent share a group. The start value is set before
-    /// the handler is wired, so building does not call it.
+    /// the handler (if any) is wired, so building does not call it.
     /// </summary>
     private static UIToggle Toggle(string name, GameObject parent, bool value, MonoBehaviour target, string method, bool passToggle)
     {
         UIToggle toggle = Sprite(name, parent, "tab", typeof(UIToggle)).GetComponent<UIToggle>();
         toggle.group = 1;
         toggle.value = value;
-        toggle.onChange.Add(new EventDelegate(target, method, passToggle ? toggle.gameObject : null));
+        if (target != null)
+        {
+            toggle.onChange.Add(new EventDelegate(target, method, passToggle ? toggle.gameObject : null));
+        }
         return toggle;
     }
 
@@ -373,8 +376,9 @@ public static class Scenes
         cost.energyCostNumber = Label("EnergyCost", cost.gameObject, "", typeof(EnergyCostNumber));
         Label("Bonus", map.info, "", typeof(Bonus)).GetComponent<Bonus>().rewardIcon = Sprite("BonusIcon", map.info, "reward");
 
-        // The tier dots sit in a grid that follows the screen's width.
+        // The tier dots sit in a grid that follows the screen's width (placed for 800x480).
         GameObject dots = New("Dots", ui, typeof(UIGrid), typeof(AdjustPositionX));
+        dots.transform.localPosition = new Vector3(-250, -200, 0);
         for (int i = 1; i <= 6; i++)
         {
             Sprite("Dot" + i, dots, "gray_dot", typeof(Dot)).GetComponent<Dot>().index = i;
@@ -583,8 +587,11 @@ public static class Scenes
     private static void BuildShopScene()
     {
         GameObject ui = Root();
-        New("Shop", ui, typeof(Shop));
-        Label("ShopTab", ui, "" + Shop.type);
+        Shop shop = New("Shop", ui, typeof(Shop)).GetComponent<Shop>();
+        // The two tabs, unchecked until the shop opens on one; purchases are billing, not rebuilt.
+        GameObject tabs = New("Tabs", ui);
+        shop.cashToggle = Toggle("CashTab", tabs, false, null, null, false);
+        shop.diamondToggle = Toggle("DiamondTab", tabs, false, null, null, false);
         Money(ui);
     }
 

@@ -141,8 +141,6 @@ public class DataManager
         gold = PlayerPrefs.GetInt("Coins", 1000);
         diamond = PlayerPrefs.GetInt("Diamond", 20);
         playerExp = PlayerPrefs.GetInt("PlayerExp", 0);
-        comboGold = PlayerPrefs.GetInt("ComboGold", 0);
-        perfectGold = PlayerPrefs.GetInt("PerfectGold", 0);
         matchBonus = PlayerPrefs.GetInt("MatchBonus", 0);
 
         currentGameScene = PlayerPrefs.GetInt("CurrentGameScene", 1);
@@ -433,24 +431,17 @@ public class DataManager
 
     #region Match money and result
 
+    // A match's own gold, not saved: it ends with the match.
     public int ComboGold
     {
         get { return comboGold; }
-        set
-        {
-            comboGold = value;
-            SaveInt("ComboGold", comboGold);
-        }
+        set { comboGold = value; }
     }
 
     public int PerfectGold
     {
         get { return perfectGold; }
-        set
-        {
-            perfectGold = value;
-            SaveInt("PerfectGold", perfectGold);
-        }
+        set { perfectGold = value; }
     }
 
     public int MatchBonus
@@ -541,7 +532,10 @@ public class DataManager
             PlayerExp += lose_exp;
         }
 
-        // the props this match started with end with it; one bought during it is for the next
+        // the match's combo and perfect gold end with it, as do the props it started with; one
+        // bought during it is for the next
+        ComboGold = 0;
+        PerfectGold = 0;
         for (int i = 0; i < propValue.Length; i++)
         {
             if (propInMatch[i])
@@ -1144,6 +1138,8 @@ public class DataManager
     public void GetProp(int index)
     {
         propValue[index] = propWorth[index];
+        // bought again during the match that uses it, it still counts in the next
+        propInMatch[index] = false;
         SaveInt("PropValue" + index, propValue[index]);
     }
 

@@ -205,9 +205,9 @@ public class Game : MonoBehaviour
     #region Enermy
 
     /// <summary>
-    /// While both fighters are Idle and the enemy has blood: out of range it walks to the hero;
-    /// in range it attacks every 2 seconds with a random type 0..4, or pins a hero without blood.
-    /// In a cage match each attack also changes its outfit.
+    /// While both fighters are Idle and the enemy has blood: out of range it walks to the hero, or
+    /// steps back from one closer than 0.2; in range it attacks every 2 seconds with a random type
+    /// 0..4, or pins a hero without blood. In a cage match each attack also changes its outfit.
     /// </summary>
     private void UpdateEnermy()
     {
@@ -224,7 +224,8 @@ public class Game : MonoBehaviour
         if (distance < attack_distance_limit_near || distance > attack_distance_limit)
         {
             enermy.LookAtEnermy();
-            enermy.transform.position += enermy.transform.forward * TAG.WALK_SPEED * Time.deltaTime;
+            float speed = distance < attack_distance_limit_near ? -TAG.WALK_SPEED : TAG.WALK_SPEED;
+            enermy.transform.position += enermy.transform.forward * speed * Time.deltaTime;
         }
         else if (aiTime >= ai_attack_time)
         {

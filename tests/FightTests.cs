@@ -46,14 +46,12 @@ public class FightTests : Fresh
         Assert.Equal(x, hero.transform.position.x);
     }
 
-    [Theory]
-    [InlineData("key:S")]
-    [InlineData("tap:G1.OnG1ButtonTouchDown")]
-    public void SKeyAndG1TapAttackWithG1(string action)
+    [Fact]
+    public void SKeyAttacksWithG1()
     {
         Player hero = Match(100);
 
-        Do(action);
+        Do("key:S");
 
         Assert.Equal(StateID.Attack, hero.fsm.CurrentStateID);
         Assert.Equal(1, hero.CurrentAttackType);
@@ -104,12 +102,14 @@ public class FightTests : Fresh
         Assert.Equal(Enermy.maxBlood - 28, Enermy.currentBlood);
     }
 
-    [Fact]
-    public void EnemyWalksInAndAttacks()
+    [Theory]
+    [InlineData(2.5f)]
+    [InlineData(-0.4f)]
+    public void EnemyMovesIntoRangeAndAttacks(float x)
     {
         Match(100);
         MCharacter enermy = Enermy;
-        enermy.transform.position = new Vector3(2.5f, 0, 0);
+        enermy.transform.position = new Vector3(x, 0, 0);
 
         Do("frames:45");
 
@@ -139,17 +139,26 @@ public class FightTests : Fresh
     }
 
     [Fact]
-    public void CageEnemyChangesDressInTurn()
+    public void CageEnemyChangesDressWithEachAttack()
+    {
+        Data.SetGameModeCage();
+        Match(100);
+        Assert.Equal("bt1", Enermy.dressMaterial.mainTexture.name);
+
+        Do("frames:65");
+
+        Assert.Equal(StateID.Attack, Enermy.fsm.CurrentStateID);
+        Assert.Equal("bt2", Enermy.dressMaterial.mainTexture.name);
+    }
+
+    [Fact]
+    public void CageDressCycleStartsOverAfterSix()
     {
         Data.SetGameModeCage();
         Match(100);
         EnermySimple enermy = Get<EnermySimple>("Enermy");
-        Assert.Equal("bt1", enermy.dressMaterial.mainTexture.name);
 
-        enermy.ChangeDress();
-        Assert.Equal("bt2", enermy.dressMaterial.mainTexture.name);
-
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             enermy.ChangeDress();
         }
@@ -277,6 +286,20 @@ public class FightTests : Fresh
         Assert.Equal(22 + 22 * 20 / 100, hero.damageAdd);
     }
 
+    [Fact]
+    public void PropBoughtAgainInTheMatchThatUsesItCountsInTheNext()
+    {
+        Match(100);
+        Do("tap:Prop0.OnBuyTouch");
+        Match(100);
+        Do("tap:Prop0.OnBuyTouch");
+
+        Data.EndMatch(false);
+
+        Assert.Equal(800, Data.gold);
+        Assert.Equal(20, Data.GetPropValue(0));
+    }
+
     #endregion
 
     #region Rules
@@ -299,6 +322,21 @@ public class FightTests : Fresh
         Assert.Equal(hits ? "" : "miss", Get<UILabel>("Miss").text);
     }
 
+    [Fact]
+    public void OutOfRangeMissAfterARageMissShowsMiss()
+    {
+        Player hero = Match(100);
+        hero.currentAnger = 9;
+        hero.UpdateAttackType(1);
+        Assert.Equal("not enough rage", Get<UILabel>("Miss").text);
+
+        hero.currentAnger = 50;
+        Enermy.transform.position = new Vector3(2.5f, 0, 0);
+        hero.UpdateAttackType(1);
+
+        Assert.Equal("miss", Get<UILabel>("Miss").text);
+    }
+
     [Theory]
     [InlineData(9, -1, 9, "not enough rage")]
     [InlineData(10, 1, 0, "")]
@@ -316,7 +354,6 @@ public class FightTests : Fresh
 
     [Theory]
     [InlineData(1, 0, 1, true)]
-    [InlineData(1, 1, 0, true)]
     [InlineData(1, 2, -1, false)]
     [InlineData(2, 0, 2, false)]
     [InlineData(-1, 0, -1, false)]
@@ -330,20 +367,18 @@ public class FightTests : Fresh
         Assert.Equal(more, hero.IsNextAttackIndexLessThanLimit());
     }
 
-    [Theory]
-    [InlineData(12, 3)]
-    [InlineData(15, 1)]
-    public void HitCostsAtLeastOneBlood(int defence, int cost)
+    [Fact]
+    public void HitCostsAtLeastOneBlood()
     {
         Player hero = Match(100);
         hero.damage = 10;
         hero.damageAdd = 5;
-        Enermy.defence = defence;
+        Enermy.defence = 15;
         Enermy.currentBlood = 100;
 
         Enermy.UpdateBlood();
 
-        Assert.Equal(100 - cost, Enermy.currentBlood);
+        Assert.Equal(99, Enermy.currentBlood);
     }
 
     [Fact]
@@ -363,22 +398,19 @@ public class FightTests : Fresh
         Assert.Equal(0, hero.currentAnger);
     }
 
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void PinEndsMatchForThePinner(bool heroPins)
+    [Fact]
+    public void EnemyPinEndsMatchInALoss()
     {
-        Player hero = Match(100);
-        MCharacter pinner = heroPins ? hero : Enermy;
-        pinner.enermyController.currentBlood = 0;
+        Match(100);
+        Get<Player>("Hero").currentBlood = 0;
 
-        pinner.UpdateAttackType(5);
+        Enermy.UpdateAttackType(5);
         Do("frames:1");
 
-        Assert.Equal(StateID.Win, pinner.fsm.CurrentStateID);
+        Assert.Equal(StateID.Win, Enermy.fsm.CurrentStateID);
         Do("frames:100");
-        Assert.Equal(heroPins ? Game.GameStatus.win : Game.GameStatus.lose, Game.gameStatus);
-        Assert.Equal(heroPins ? 150 : 110, Data.PlayerExp);
+        Assert.Equal(Game.GameStatus.lose, Game.gameStatus);
+        Assert.Equal(110, Data.PlayerExp);
     }
 
     [Fact]

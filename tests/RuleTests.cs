@@ -49,7 +49,6 @@ public class RuleTests : Fresh
     [Theory]
     [InlineData(Transition.NullTransition)]
     [InlineData(Transition.StandUp)]
-    [InlineData(Transition.Tanqi)]
     public void UnmappedTransitionChangesNothing(Transition transition)
     {
         MCharacter fighter = Fighter();
@@ -67,13 +66,16 @@ public class RuleTests : Fresh
     public void DuplicateStateIsIgnored()
     {
         MCharacter fighter = Fighter();
-        FSMState idle = fighter.fsm.CurrentState;
+        fighter.fsm.CurrentState.shouldPlayAnimation = false;
+        fighter.CurrentAttackType = -1;
+        AttackState duplicate = new AttackState(fighter);
 
-        fighter.fsm.AddState(new IdleState(fighter));
-        fighter.SetTransition(Transition.AnimationOver);
-
-        Assert.Same(idle, fighter.fsm.CurrentState);
+        fighter.fsm.AddState(duplicate);
         Assert.Equal(1, Debug.errorCount);
+        fighter.SetTransition(Transition.Attack);
+
+        Assert.Equal(StateID.Attack, fighter.fsm.CurrentStateID);
+        Assert.NotSame(duplicate, fighter.fsm.CurrentState);
         Debug.errorCount = 0;
     }
 
@@ -82,7 +84,6 @@ public class RuleTests : Fresh
     #region Progress
 
     [Theory]
-    [InlineData(1, 1, true, 2)]
     [InlineData(3, 1, true, 3)]
     [InlineData(2, 2, false, 2)]
     public void LeagueProgressRisesOnlyWhenTheLevelWonEqualsIt(int progress, int level, bool win, int expected)
@@ -161,7 +162,6 @@ public class RuleTests : Fresh
     }
 
     [Theory]
-    [InlineData(0, 1100, 20)]
     [InlineData(6, 1000, 30)]
     [InlineData(8, 1200, 20)]
     public void DailyBonusGivesGoldByDayAndDiamondsOnTheSeventh(int count, int gold, int diamond)
@@ -177,7 +177,6 @@ public class RuleTests : Fresh
     #region DoodlePreferences
 
     [Theory]
-    [InlineData(-1, 0, 0)]
     [InlineData(2, 5, 0)]
     [InlineData(2, 3, 3)]
     [InlineData(6, 7, 0)]

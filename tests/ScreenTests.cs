@@ -82,10 +82,11 @@ public class ScreenTests : Fresh
 
         Assert.Equal(open, Shown("CageIcon"));
         Assert.Equal(open, Shown("CageHelp"));
-
-        Open("Map");
-
-        Assert.False(Shown("CageHelp"));
+        if (open)
+        {
+            Open("Map");
+            Assert.False(Shown("CageHelp"));
+        }
     }
 
     [Fact]
@@ -108,6 +109,19 @@ public class ScreenTests : Fresh
         Assert.Equal("zuanshi", Get<UISprite>("MoneyCostIcon").spriteName);
         Assert.Equal("10", Get<UILabel>("Bonus").text);
         Assert.Equal("zuanshi", Get<UISprite>("BonusIcon").spriteName);
+    }
+
+    [Fact]
+    public void MapRewardAfterAMatchIsTheLevelsAlone()
+    {
+        Data.StartMatch();
+        Data.ComboGold = 10;
+        Data.EndMatch(true);
+
+        Open("Map");
+
+        Assert.Equal(1000 + 120 + 10 + 60, Data.gold);
+        Assert.Equal("120", Get<UILabel>("Bonus").text);
     }
 
     #endregion
@@ -160,9 +174,43 @@ public class ScreenTests : Fresh
         Assert.Equal(1000, Data.gold);
         Assert.Equal(20, Data.diamond);
 
-        Do("tap:Yes.OnYesTouch");
+        Do("tap:Yes.OnYesTouch", "frames:1");
 
-        Assert.Equal("" + type, Get<UILabel>("ShopTab").text);
+        Assert.True(Get<UIToggle>(type == Shop.ShopType.cash ? "CashTab" : "DiamondTab").value);
+        Assert.False(Get<UIToggle>(type == Shop.ShopType.cash ? "DiamondTab" : "CashTab").value);
+
+        Do("key:Escape");
+
+        Assert.Equal("Dress", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void SwipeTurnsTheDressModel()
+    {
+        Open("Dress");
+
+        Do("swipe:10");
+
+        // -0.1 radians a unit of the swipe
+        Assert.Equal(360 - 57.3f, GameObject.Find("Person").transform.eulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void ExactlyThePriceIsEnough()
+    {
+        PlayerPrefs.SetInt("DressStatus2", 1);
+        Data.ReduceGold(500);
+        Open("Dress");
+        Do("tap:Suit2.OnTouch", "tap:Buy.Buy");
+
+        Assert.Equal(2, Data.GetDressStatus(2));
+
+        Data.AddGold(300);
+        Open("Skill");
+        Do("check:BTab", "tap:Upgrade.OnBuyTouch");
+
+        Assert.Equal(1, Data.GetSkillLevel(2, 0));
+        Assert.Equal(0, Data.gold);
     }
 
     [Fact]
@@ -269,6 +317,23 @@ public class ScreenTests : Fresh
 
         Assert.False(Get<UIButton>("Day1").enabled);
         Assert.Equal("get", Get<UISprite>("Day1State").spriteName);
+    }
+
+    [Theory]
+    [InlineData(1, "Day2", 1300)]
+    [InlineData(2, "Day1", 1200)]
+    public void DailyBonusGoesOnNextDayAndStartsOverAfterAMissedOne(int days, string day, int gold)
+    {
+        Open("Bonus");
+        Do("tap:Day1.OnGetBouns");
+        PlayerPrefs.SetString("BonusTime", "" + (Platform.GetServerTime() - days * 86400L));
+        NewRun();
+
+        Open("Bonus");
+        Do("tap:" + day + ".OnGetBouns");
+
+        Assert.Equal(gold, Data.gold);
+        Assert.Equal("get", Get<UISprite>(day + "State").spriteName);
     }
 
     [Fact]

@@ -166,11 +166,9 @@ public class UIGrid : MonoBehaviour
 public class UIPanel : MonoBehaviour
 {
     private Vector2 viewSize = new Vector2(800, 480);
-    private Vector2 viewOffset;
 
     public void SetRect(float x, float y, float width, float height)
     {
-        viewOffset = new Vector2(x, y);
         viewSize = new Vector2(width, height);
     }
 

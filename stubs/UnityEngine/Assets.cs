@@ -11,10 +11,7 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
+        Loop = 2
     }
 
     public class AnimationState
@@ -27,7 +24,6 @@ namespace UnityEngine
         public float normalizedTime
         {
             get { return time / length; }
-            set { time = value * length; }
         }
     }
 
@@ -167,7 +163,6 @@ namespace UnityEngine
                 }
                 return mMaterial;
             }
-            set { mMaterial = value; }
         }
     }
 

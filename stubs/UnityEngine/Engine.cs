@@ -348,9 +348,7 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         WindowsEditor,
-        OSXEditor,
-        Android,
-        IPhonePlayer
+        Android
     }
 
     public static class Time
@@ -382,11 +380,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static int errorCount;
-
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
 
         public static void LogError(object message)
         {

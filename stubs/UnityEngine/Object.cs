@@ -91,11 +91,6 @@ namespace UnityEngine
                 obj.destroyed = true;
             }
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object
@@ -106,10 +101,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -119,8 +110,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return mTransform; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public Animation animation { get { return GetComponent<Animation>(); } }
 
@@ -318,7 +307,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public Animation animation { get { return owner.GetComponent<Animation>(); } }
@@ -343,16 +331,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() where T : class
         {
             return owner.GetComponentsInChildren<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
         }
     }
 

@@ -46,11 +46,6 @@ namespace UnityEngine
             return defaultValue;
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static void SetInt(string key, int value)
         {
             Values[key] = value.ToString();
@@ -91,7 +86,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         A,
         D,
         F,
@@ -102,11 +96,7 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Moved
     }
 
     public struct Touch

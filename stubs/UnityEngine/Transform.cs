@@ -1,6 +1,7 @@
 // Engine stand-in: the Transform of the Unity engine, with parents and children; world values go
 // through the parents. Unity is not on this machine and is not rebuilt; this is a plain
 // replacement.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,13 +57,11 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
         public Vector3 forward
@@ -109,11 +108,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Turns about an axis through the object's own position (angle in degrees).
+        /// Turns about an axis through the object's own position. This old form of the engine takes
+        /// the angle in radians.
         /// </summary>
         public void RotateAround(Vector3 axis, float angle)
         {
-            rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+            rotation = Quaternion.AngleAxis((float)(angle * 180.0 / Math.PI), axis) * rotation;
         }
 
         public void LookAt(Vector3 worldPosition)
