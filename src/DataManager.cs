@@ -86,8 +86,6 @@ public class DataManager
     public int diamond;
 
     private int playerExp;
-    private int comboGold;
-    private int perfectGold;
     private int matchBonus;
 
     private int currentGameScene;
@@ -432,17 +430,9 @@ public class DataManager
     #region Match money and result
 
     // A match's own gold, not saved: it ends with the match.
-    public int ComboGold
-    {
-        get { return comboGold; }
-        set { comboGold = value; }
-    }
+    public int ComboGold { get; set; }
 
-    public int PerfectGold
-    {
-        get { return perfectGold; }
-        set { perfectGold = value; }
-    }
+    public int PerfectGold { get; set; }
 
     public int MatchBonus
     {
@@ -465,7 +455,7 @@ public class DataManager
 
     public void UpdateMatchGold()
     {
-        int bonus = GetBaseReward() + comboGold + perfectGold;
+        int bonus = GetBaseReward() + ComboGold + PerfectGold;
         // called every frame by the bonus label: only a change is saved
         if (bonus != matchBonus)
         {
