@@ -92,8 +92,8 @@ public class AttackState : FSMState
 			double y = Controller.rootTransform.localPosition.y;
 			
 			// Near the ground (root y below 0.3) the character stands up. A tilt between 0 and 100
-			// degrees on z picks StandUp, and anything else picks StandUpBack.
-			if(y < 0.3)
+			// degrees on z picks StandUp, and anything else picks StandUpBack. A pending BeTanqi stays.
+			if(y < 0.3 && NextTransition != Transition.BeTanqi)
 			{
 				if(Controller.rootTransform.localEulerAngles.z > 0
 					&& Controller.rootTransform.localEulerAngles.z < 100)

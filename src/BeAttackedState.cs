@@ -128,6 +128,7 @@ public class BeAttackedState : FSMState
 			needWaitTime = next_attack_wait_time;
 			break;
 		case 5:
+			needWaitTime = next_attack_wait_time;
 			NextTransition = Transition.Tanqi;
 			DataManager.GetInstance().PlaySound("beijingeryu_yazhi");
 			break;

@@ -18,8 +18,8 @@ public class Blood:MonoBehaviour
 
     private void Init()
     {
-        // Only fills the array when it is null; an empty array set in the inspector stays as is.
-        if (bloodSprite == null)
+        // Fills the array when it is null or empty, as the inspector leaves it.
+        if (bloodSprite == null || bloodSprite.Length == 0)
         {
             bloodSprite = transform.parent.GetComponentsInChildren<UISprite>();
         }

@@ -67,7 +67,6 @@ public class MissionItem : MonoBehaviour
 	{
 		getButton.enabled = false;
 		getSprite.spriteName = "get";
-		DataManager.GetInstance().PlaySound("goumaichenggong");
 	}
 	
 	/// <summary>
@@ -77,6 +76,7 @@ public class MissionItem : MonoBehaviour
 	{
 		MissionSystem.GetInstance().SetMisstionProcess(index, 2);
 		SetGetStatus();
+		DataManager.GetInstance().PlaySound("goumaichenggong");
 	}
 	
 	void Update () 

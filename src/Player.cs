@@ -57,9 +57,9 @@ public class Player : MCharacter
         
         // angeradd
         propPercent = ((float)DataManager.GetInstance().GetPropValue(2)) / 100;
-        // angerAddValue is negative, so subtracting its scaled part grows the gain; -10 with 30
-        // percent becomes -10 - (-3) = -7.
-        angerAddValue -= (int)((float)(propPercent * angerAddValue));
+        // angerAddValue is negative, so adding its scaled part grows the gain; -10 with 30
+        // percent becomes -10 + (-3) = -13.
+        angerAddValue += (int)((float)(propPercent * angerAddValue));
 
         // hp
         propPercent = ((float)DataManager.GetInstance().GetPropValue(3)) / 100;

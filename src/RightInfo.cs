@@ -268,6 +268,7 @@ public class RightInfo : MonoBehaviour {
         }
         else
         {
+            buySkillWord.text = string.Empty;
             equipButton.gameObject.SetActiveRecursively(true);
             equipButton.gameObject.active = true;
             // The equipped skill gets a disabled button labelled Equipped.

@@ -71,10 +71,11 @@ public class ShopInGameButton : MonoBehaviour
     }
     
     /// <summary>
-    /// Re-enabling restores the buy state, even after an earlier purchase.
+    /// Re-enabling restores the buy state and its price, even after an earlier purchase.
     /// </summary>
     public void OnEnable()
     {
+        price.text = string.Empty + priceValue;
         buyIcon.spriteName = buy_;
         button.normalSprite = buy_;
         button.enabled = true;

@@ -275,7 +275,7 @@ public class FightTests : Fresh
     public void PropBoughtInMatchStrengthensTheNextMatch()
     {
         Player hero = Match(100);
-        Do("tap:Prop0.OnBuyTouch");
+        Do("tap:Prop0.OnBuyTouch", "tap:Prop2.OnBuyTouch");
         Enermy.currentBlood = 0;
         hero.OnYazhiTouch();
         Do("frames:100");
@@ -284,6 +284,7 @@ public class FightTests : Fresh
         hero = Match(Data.PlayerExp);
 
         Assert.Equal(22 + 22 * 20 / 100, hero.damageAdd);
+        Assert.Equal(-(10 + 10 * 30 / 100), hero.angerAddValue);
     }
 
     [Fact]
@@ -423,6 +424,32 @@ public class FightTests : Fresh
 
         Assert.Equal(StateID.Attack, hero.fsm.CurrentStateID);
         Assert.Equal(Game.GameStatus.running, Game.gameStatus);
+    }
+
+    [Fact]
+    public void PinEndingOnTheGroundWaitsForTheBounce()
+    {
+        Player hero = Match(100);
+        hero.rootTransform.localPosition = new Vector3(0, 0.2f, 0);
+
+        hero.UpdateAttackType(5);
+        Do("frames:45");
+
+        Assert.Equal(StateID.Attack, hero.fsm.CurrentStateID);
+        Do("frames:45");
+        Assert.Equal(StateID.Tanqi, Enermy.fsm.CurrentStateID);
+        Assert.Equal(StateID.BeTanqi, hero.fsm.CurrentStateID);
+    }
+
+    [Fact]
+    public void BloodBarFindsItsSpritesWhenTheListIsEmpty()
+    {
+        Player hero = Match(100);
+        Get<Blood>("HeroBloodBar").bloodSprite = new UISprite[0];
+
+        hero.Reset();
+
+        Assert.Equal(1f, Get<UISprite>("HeroBloodBar").fillAmount);
     }
 
     [Fact]
