@@ -27,7 +27,7 @@ public class BeAttackedState : FSMState
 		get;set;
 	}
 
-	private Vector3 vector3_1;
+	private Vector3 rootEulerAngles;
 	private Vector3 vector3_2;
 	
 	private Vector3 origin;
@@ -38,7 +38,7 @@ public class BeAttackedState : FSMState
 		Controller = character;
 		skillNameManager = AttackAnimationManager.GetInstance();
 		
-		vector3_1 = Controller.rootTransform.localEulerAngles;
+		rootEulerAngles = Controller.rootTransform.localEulerAngles;
 	}
 
 	public override void DoBeforeEntering ()

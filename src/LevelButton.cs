@@ -92,9 +92,9 @@ public class LevelButton : MonoBehaviour
 
     private bool IsOpen()
     {
-        int level1 = DataManager.GetInstance().GetCurrentLeagueProcess(DataManager.GetInstance().GetCurrentGameScene());
+        int process = DataManager.GetInstance().GetCurrentLeagueProcess(DataManager.GetInstance().GetCurrentGameScene());
         // A level counts as open when it is at or below the progress reached.
-        if (level <= level1)
+        if (level <= process)
         {
             return true;
         } else
@@ -105,8 +105,8 @@ public class LevelButton : MonoBehaviour
     
     private bool IsSelected()
     {
-        int level1 = DataManager.GetInstance().GetCurrentLeagueLevel();
-        if (level1 == level)
+        int currentLevel = DataManager.GetInstance().GetCurrentLeagueLevel();
+        if (currentLevel == level)
         {
             return true;
         } else

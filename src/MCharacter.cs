@@ -676,9 +676,9 @@ public class MCharacter : MonoBehaviour
         }
     }
 
-    private bool IsButtonTypeRight(int expert, int next)
+    private bool IsButtonTypeRight(int buttonType, int expectType)
     {
-        return expert == next ? true : false;
+        return buttonType == expectType ? true : false;
     }
 
     /// <summary>
