@@ -14,7 +14,6 @@ public class Loading : MonoBehaviour
     /// </summary>
     IEnumerator LoadScene()
     {
-        AsyncOperation asyn = Application.LoadLevelAsync(Load.GetInstance().loadName);
-        yield return asyn;
+        yield return Application.LoadLevelAsync(Load.GetInstance().loadName);
     }
 }

@@ -38,8 +38,7 @@ public class Miss : MonoBehaviour
 
     public void Play(int index)
     {
-        String reason = GetReason(index);
-        label.text = reason;
+        label.text = GetReason(index);
         SetAble(true);
         tweenAlpha.ResetToBeginning();
         tweenAlpha.Play(true);

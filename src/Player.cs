@@ -49,21 +49,21 @@ public class Player : MCharacter
         propPercent = ((float)DataManager.GetInstance().GetPropValue(0)) / 100;
         // Percentage bonuses apply before flat item bonuses; example: atk 20 with prop 50 gives
         // 30, then dress, belt and tattoo are added without scaling.
-        damageAdd += (int)((float)(propPercent * damageAdd));
+        damageAdd += (int)(propPercent * damageAdd);
         
         // def
         propPercent = ((float)DataManager.GetInstance().GetPropValue(1)) / 100;
-        defence += (int)((float)(propPercent * defence));
+        defence += (int)(propPercent * defence);
         
         // angeradd
         propPercent = ((float)DataManager.GetInstance().GetPropValue(2)) / 100;
         // angerAddValue is negative, so adding its scaled part grows the gain; -10 with 30
         // percent becomes -10 + (-3) = -13.
-        angerAddValue += (int)((float)(propPercent * angerAddValue));
+        angerAddValue += (int)(propPercent * angerAddValue);
 
         // hp
         propPercent = ((float)DataManager.GetInstance().GetPropValue(3)) / 100;
-        maxBlood += (int)((float)(propPercent * maxBlood));
+        maxBlood += (int)(propPercent * maxBlood);
 
         // dress
         damageAdd += DataManager.GetInstance().GetDressAttack();

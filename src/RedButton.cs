@@ -105,8 +105,7 @@ public class RedButton : UIDragDropItem
 
         if (isMove)
         {
-            float ret = (mTrans.position.x - buttonWidth - left) * 2 / (right - left);
-            return  ret;
+            return (mTrans.position.x - buttonWidth - left) * 2 / (right - left);
         }
         return 0;
     }
@@ -118,8 +117,7 @@ public class RedButton : UIDragDropItem
     {
         if (isMove)
         {
-            float ret = (mTrans.position.y - buttonHeight - bottom) * 2 / (top - bottom);
-            return  ret;
+            return (mTrans.position.y - buttonHeight - bottom) * 2 / (top - bottom);
         }
         return 0;
     }
