@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltanor;
 
 /// <summary>
 /// Attack state: picks the clip from skill, level and combo step, sets the damage on the controller
@@ -31,7 +32,7 @@ public class AttackState : FSMState
 			attackSkill, level, Controller.attackStep);
 		
 		if(Controller.CompareTag("Player") && (Controller.attackStep == 2)
-			&& (attackSkill == 1))
+			&& (attackSkill == TAG.G1))
 		{
 			MissionSystem.GetInstance().CheckCombo1();
 		}
@@ -44,7 +45,7 @@ public class AttackState : FSMState
 		
 		// Attack type -1 is a miss: no damage is set, the opponent gets no BeAttacked, and a
 		// player is shown the miss reason.
-		if(Controller.CurrentAttackType != -1)
+		if(Controller.CurrentAttackType != TAG.ATTACK_FAILED)
 		{
 			Controller.enermyController.SetTransition(Transition.BeAttacked);
 			int damage = DataManager.GetInstance().GetDamage(attackSkill, level, Controller.attackStep);
@@ -59,11 +60,11 @@ public class AttackState : FSMState
 		
 		// Skill 5 leaves BeTanqi pending. Reason never fires it, so the opponent's BeAttacked
 		// state triggers it instead.
-		if(attackSkill == 5)
+		if(attackSkill == TAG.P)
 		{
 			NextTransition = Transition.BeTanqi;
 		}
-		else if((attackSkill == 1) && Controller.attackStep == 1)
+		else if((attackSkill == TAG.G1) && Controller.attackStep == 1)
 		{
 			NextTransition = Transition.AnimationOver;
 		}
@@ -72,7 +73,7 @@ public class AttackState : FSMState
 			NextTransition = Transition.AnimationOver;
 		}
 		
-		if(Controller.CurrentAttackType == -1 && Controller.tag == "Player")
+		if(Controller.CurrentAttackType == TAG.ATTACK_FAILED && Controller.tag == "Player")
 		{
 			Controller.ShowMissReason();
 		}
@@ -125,7 +126,7 @@ public class AttackState : FSMState
 			player.animation.CrossFade(animationName);
 		}
 		
-		if(Controller.CurrentAttackType == 3)
+		if(Controller.CurrentAttackType == TAG.G3)
 		{
 			// For attack type 3, isDAttackApproachingOver is raised once the clip passes 60% of
 			// its normalized time and cleared on leaving.
@@ -143,7 +144,7 @@ public class AttackState : FSMState
 	
 	private void CloseDAttackStatus()
 	{
-		if(Controller.CurrentAttackType == 3)
+		if(Controller.CurrentAttackType == TAG.G3)
 		{
 			Controller.isDAttackApproachingOver = false;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltanor;
 
 /// <summary>
 /// Reaction to the opponent's current attack: plays the hit clip and applies health and anger once.
@@ -60,7 +61,7 @@ public class BeAttackedState : FSMState
 		
 		
 		// Type 5 hits change neither anger nor health.
-		if(beAttackType == 5)
+		if(beAttackType == TAG.P)
 		{
 			UpdateData = false;
 		}
@@ -88,12 +89,12 @@ public class BeAttackedState : FSMState
 		// NullTransition, Reason decides by height and tilt once the wait ends.
 		switch(beAttackType)
 		{
-		case 0:
+		case TAG.S:
 			needWaitTime = 0;
 			NextTransition = Transition.AnimationOver;
 			DataManager.GetInstance().PlaySound("jizhongshenti");
 			break;
-		case 1:
+		case TAG.G1:
 			needWaitTime = next_attack_wait_time;
 			if(step == 0)
 			{
@@ -108,7 +109,7 @@ public class BeAttackedState : FSMState
 			NextTransition = Transition.NullTransition;
 			DataManager.GetInstance().PlaySound("baojihuanhu");
 			break;
-		case 2:
+		case TAG.G2:
 			if(step == 0)	
 			{
 				shake = true;
@@ -117,17 +118,17 @@ public class BeAttackedState : FSMState
 			needWaitTime = next_attack_wait_time;
 			DataManager.GetInstance().PlaySound("beijingeryu_putong");
 			break;
-		case 3:
+		case TAG.G3:
 			needWaitTime = 0;
 			NextTransition = Transition.AnimationOver;
 			DataManager.GetInstance().PlaySound("guanjiesuoding");
 			break;
-		case 4:
+		case TAG.U:
 			DataManager.GetInstance().PlaySound("guanjiesuoding");
 			NextTransition = Transition.AnimationOver;
 			needWaitTime = next_attack_wait_time;
 			break;
-		case 5:
+		case TAG.P:
 			needWaitTime = next_attack_wait_time;
 			NextTransition = Transition.Tanqi;
 			DataManager.GetInstance().PlaySound("beijingeryu_yazhi");
@@ -240,7 +241,7 @@ public class BeAttackedState : FSMState
 			float distance = Controller.CalculateDistance();
 			// While the hit clip plays, the gap is pulled to 0.7 for attack type 3 and to 1
 			// otherwise.
-			if(Controller.enermyController.CurrentAttackType == 3)
+			if(Controller.enermyController.CurrentAttackType == TAG.G3)
 			{
 				if(distance > 0.7f)
 				{

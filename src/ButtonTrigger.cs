@@ -50,7 +50,7 @@ public class ButtonTrigger : MonoBehaviour
             move.Normalize();
             // The input is normalised first, so diagonal movement is no faster; speed is 1.35
             // units per second.
-            move *= Time.deltaTime * 1.35f;
+            move *= Time.deltaTime * TAG.WALK_SPEED;
             // 坐标
             mPosition.x = transform.position.x + move.x;
             mPosition.y = transform.position.y;
@@ -121,7 +121,7 @@ public class ButtonTrigger : MonoBehaviour
                 Destroy(wButton);
             }
 
-            OnAttackButtonClick(0);
+            OnAttackButtonClick(TAG.S);
         }
     }
 
@@ -172,7 +172,7 @@ public class ButtonTrigger : MonoBehaviour
         game.yazhi.SetActiveRecursively(false);
         game.yazhi.active = false;
 
-        OnAttackButtonClick(5);
+        OnAttackButtonClick(TAG.P);
     }
 
     #region AttkButton Block
@@ -187,7 +187,7 @@ public class ButtonTrigger : MonoBehaviour
             {
                 // 特殊情况，帮助面板打开
                 Time.timeScale = 1.0f;
-                OnAttackButtonClick(1);
+                OnAttackButtonClick(TAG.G1);
                 game.DismissHelpTemp();
 
                 if (game.HelpStep == game.p_help)
@@ -201,28 +201,28 @@ public class ButtonTrigger : MonoBehaviour
             }
             else
             {
-                OnAttackButtonClick(1);
+                OnAttackButtonClick(TAG.G1);
             }
         }
         else
         {
-            OnAttackButtonClick(1);
+            OnAttackButtonClick(TAG.G1);
         }
     }
 
     public void OnG2ButtonTouchDown()
     {
-        OnAttackButtonClick(2);
+        OnAttackButtonClick(TAG.G2);
     }
 
     public void OnG3ButtonTouchDown()
     {
-        OnAttackButtonClick(3);
+        OnAttackButtonClick(TAG.G3);
     }
 
     public void OnUltimateStrokeButtonTouchDown()
     {
-        OnAttackButtonClick(4);
+        OnAttackButtonClick(TAG.U);
     }
     #endregion
 }

@@ -26,7 +26,7 @@ public class GameButton : MonoBehaviour
     void Start()
     {
         // Button type 4 is also removed while PlayerExp is 0.
-        if (this.type == 4)
+        if (this.type == (int)JingPuGe.attackType.ultimateAttack)
         {
             if (DataManager.GetInstance().PlayerExp == 0)
             {
@@ -50,7 +50,7 @@ public class GameButton : MonoBehaviour
     private void CheckLockState()
     {
         int level = DataManager.GetInstance().GetActivateSkillLevel(type);
-        if (level == -1)
+        if (level == taltanor.TAG._skill_lock)
         {
             Destroy(button);
         }

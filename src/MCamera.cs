@@ -1,4 +1,5 @@
 using UnityEngine; 
+using taltanor;
 
 using System;
 
@@ -131,9 +132,9 @@ public class MCamera : MonoBehaviour {
     /// </summary>
     public bool IsUSkillPlay()
     {
-        if (pController1.fsm.CurrentStateID == StateID.Attack && pController1.CurrentAttackType == 4)
+        if (pController1.fsm.CurrentStateID == StateID.Attack && pController1.CurrentAttackType == TAG.U)
             return true;
-        else if (pController2.fsm.CurrentStateID == StateID.Attack && pController2.CurrentAttackType == 4)
+        else if (pController2.fsm.CurrentStateID == StateID.Attack && pController2.CurrentAttackType == TAG.U)
             return true;
         else
             return false;

@@ -100,7 +100,7 @@ public class MCharacter : MonoBehaviour
     /// Maximum combo step per attack type, indexed by attack type 0..5; defaults to 0, 3, 3, 3, 0,
     /// 0 and Player overrides it from skill levels.
     /// </summary>
-    public int[] attackLevelLimit = new int[6];
+    public int[] attackLevelLimit = new int[attack_type_number];
 
     protected const int attack_type_number = 6;
 
@@ -533,7 +533,7 @@ public class MCharacter : MonoBehaviour
         }
         else
         {
-            CurrentAttackType = -1;
+            CurrentAttackType = TAG.ATTACK_FAILED;
         }
     }
 
@@ -544,7 +544,7 @@ public class MCharacter : MonoBehaviour
 
     public bool IsAttackFailed()
     {
-        if (CurrentAttackType == -1)
+        if (CurrentAttackType == TAG.ATTACK_FAILED)
         {
             return true;
         }
@@ -619,7 +619,7 @@ public class MCharacter : MonoBehaviour
     /// </summary>
     private bool IsAngerValueEnouch()
     {
-        if (CurrentAttackType == 1 || CurrentAttackType == 2)
+        if (CurrentAttackType == TAG.G1 || CurrentAttackType == TAG.G2)
         {
             if (attackStep != 0)
             {
@@ -641,7 +641,7 @@ public class MCharacter : MonoBehaviour
             return true;
         }
 
-        SetMissReason(1);
+        SetMissReason(TAG.miss_anger);
         return false;
     }
 
@@ -694,31 +694,31 @@ public class MCharacter : MonoBehaviour
 
             switch (this.CurrentAttackType)
             {
-                case -1:	// 无
+                case TAG.ATTACK_FAILED:	// 无
                     ResetAttack(buttonType);
                     break;
 
-                case 0:	// 背摔
+                case TAG.S:	// 背摔
                     ResetAttack(buttonType);
                     break;
 
-                case 1:	// 满贯
+                case TAG.G1:	// 满贯
                     CheckNextAttackForTypeAB(buttonType, expectType);
                     break;
 
-                case 2:	// 脑爆
+                case TAG.G2:	// 脑爆
                     CheckNextAttackForTypeAB(buttonType, expectType);
                     break;
 
-                case 3:    // 勒颈
+                case TAG.G3:    // 勒颈
                     CheckNextAttackForD(buttonType, expectType);
                     break;
 
-                case 4:   // 踩头
+                case TAG.U:   // 踩头
                     ResetAttack(buttonType);
                     break;
 
-                case 5:	// 抓头
+                case TAG.P:	// 抓头
                     ResetAttack(buttonType);
                     break;
 
@@ -730,7 +730,7 @@ public class MCharacter : MonoBehaviour
         {//如果不可以进行攻击
             AttackFaild();
             //显示攻击不到的信息
-            SetMissReason(0);
+            SetMissReason(TAG.miss_distance);
         }
 
         SetTransition(Transition.Attack);
@@ -738,7 +738,7 @@ public class MCharacter : MonoBehaviour
 
     private void CheckAngerEnouch()
     {
-        if (CurrentAttackType == -1)
+        if (CurrentAttackType == TAG.ATTACK_FAILED)
         {
             return;
         }
@@ -755,7 +755,7 @@ public class MCharacter : MonoBehaviour
         {//如果怒气不足
             AttackFaild();
             //显示怒气不足的信息
-            SetMissReason(1);
+            SetMissReason(TAG.miss_anger);
         }
     }
 
@@ -773,19 +773,19 @@ public class MCharacter : MonoBehaviour
 
         switch (CurrentAttackType)
         {
-            case -1:	// 无
+            case TAG.ATTACK_FAILED:	// 无
                 break;
 
-            case 0:   // 背摔
+            case TAG.S:   // 背摔
                 // The back throw uses attack index 1 against a lying opponent and index 0 against
                 // a standing one, which changes its bonus and anger cost.
                 if (IsEnermyLie())
                 {
-                    DataManager.GetInstance().SetAttackIndex(0, 1);//背摔时候，需要对应的攻击加成
+                    DataManager.GetInstance().SetAttackIndex(TAG.S, TAG.attack_lie);//背摔时候，需要对应的攻击加成
                 }
                 else if (IsEnermyIdle() || IsEnermyAttackFailed())
                 {
-                    DataManager.GetInstance().SetAttackIndex(0, 0);//背摔时候，需要对应的攻击加成
+                    DataManager.GetInstance().SetAttackIndex(TAG.S, TAG.attack_stand);//背摔时候，需要对应的攻击加成
                 }
                 else
                 {//有异常情况
@@ -793,7 +793,7 @@ public class MCharacter : MonoBehaviour
                 }
                 break;
 
-            case 1:	// 满贯
+            case TAG.G1:	// 满贯
                 if (IsEnermyIdle() || IsEnermyAttackFailed())
                 {
 
@@ -804,7 +804,7 @@ public class MCharacter : MonoBehaviour
                 }
                 break;
 
-            case 2:	// 脑爆
+            case TAG.G2:	// 脑爆
                 if (IsEnermyIdle() || IsEnermyAttackFailed())
                 {
 
@@ -814,18 +814,7 @@ public class MCharacter : MonoBehaviour
                     AttackFaild();
                 }
                 break;
-            case 3:  // 勒颈
-                if (IsEnermyIdle() || IsEnermyAttackFailed())
-                {
-
-                }
-                else
-                {//有异常情况
-                    AttackFaild();
-                }
-                break;
-
-            case 4:	// 踩头
+            case TAG.G3:  // 勒颈
                 if (IsEnermyIdle() || IsEnermyAttackFailed())
                 {
 
@@ -836,7 +825,18 @@ public class MCharacter : MonoBehaviour
                 }
                 break;
 
-            case 5:   // 抓头
+            case TAG.U:	// 踩头
+                if (IsEnermyIdle() || IsEnermyAttackFailed())
+                {
+
+                }
+                else
+                {//有异常情况
+                    AttackFaild();
+                }
+                break;
+
+            case TAG.P:   // 抓头
                 break;
 
             default:
@@ -870,7 +870,7 @@ public class MCharacter : MonoBehaviour
     private bool IsEnermyAttackFailed()
     {
         if (enermyController.fsm.CurrentStateID == StateID.Attack
-            && enermyController.CurrentAttackType == -1)
+            && enermyController.CurrentAttackType == TAG.ATTACK_FAILED)
         {
             return true;
         }
@@ -880,7 +880,7 @@ public class MCharacter : MonoBehaviour
 
     public void AttackFaild()
     {
-        this.CurrentAttackType = -1;
+        this.CurrentAttackType = TAG.ATTACK_FAILED;
     }
 
     private bool IsEnermyInAttackDistance()

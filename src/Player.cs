@@ -21,7 +21,7 @@ public class Player : MCharacter
 
     public void OnYazhiTouch()
     {
-        UpdateAttackType(5);
+        UpdateAttackType(TAG.P);
     }
 
     protected override void InitBattleData()
