@@ -613,7 +613,7 @@ public class DataManager
     #region Enemy
 
     /// <summary>
-    /// k runs over all matches of all tiers: (tier - 1) * 6 + match level.
+    /// The enemy rank runs over all matches of all tiers: (tier - 1) * 6 + match level.
     /// </summary>
     private int GetEnemyRank()
     {

@@ -11,7 +11,7 @@ public class DoodlePreferences
 	/// <summary>
 	/// Seconds per day (86400), because the bonus times are compared in seconds.
 	/// </summary>
-	private const long XDAY = TimeSpan.TicksPerDay / 10000000;
+	private const long XDAY = TimeSpan.TicksPerDay / TimeSpan.TicksPerSecond;
 	
 	/**
 	 * Private variable

@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltanor;
 
 public class Dress : MonoBehaviour
 {
@@ -72,7 +73,7 @@ public class Dress : MonoBehaviour
 		LoadTexture (tatoTexture, tato_number, "Dress/tato");
 		InitMaterial (taozhuang, ref taozhuangMaterial);
 		InitMaterial (tato, ref tatoMaterial);
-		current_type = 0;
+		current_type = TAG.equipment_dress;
 		SetTaozhuang (DataManager.GetInstance ().GetCurrentShowTaozhuangIndex ());
 		InitBelt (DataManager.GetInstance ().CurrentShowBeltIndex);
 		if (DataManager.GetInstance ().HaveDressNewSuit) {
@@ -134,7 +135,7 @@ public class Dress : MonoBehaviour
 		// directly from 0.
 		taozhuangMaterial.mainTexture = taozhuangTexture [index - 1];
 		SetDressCurrentShowInfo (index);
-		UpdateBuyButton (0, index);
+		UpdateBuyButton (TAG.equipment_dress, index);
 	}
 
 	void SetDressCurrentShowInfo (int index)
@@ -143,7 +144,7 @@ public class Dress : MonoBehaviour
 		float blood = DataManager.GetInstance ().GetDressBloodPercentage (index);
 		float defence = DataManager.GetInstance ().GetDressDefencePercentage (index);
 		SetProValue (attack, blood, defence);
-		UpdateBuyButton (0, index);
+		UpdateBuyButton (TAG.equipment_dress, index);
 	}
 
 	void SetCurrentTattooInfo (int index)
@@ -152,7 +153,7 @@ public class Dress : MonoBehaviour
 		float blood = DataManager.GetInstance ().GetTattooBloodPercentage (index);
 		float defence = DataManager.GetInstance ().GetTattooDefencePercentage (index);
 		SetProValue (attack, blood, defence);
-		UpdateBuyButton (2, index);
+		UpdateBuyButton (TAG.equipment_tattoo, index);
 	}
 
 	public void SetTattoo (int index)
@@ -176,16 +177,16 @@ public class Dress : MonoBehaviour
 			if (typeToggles [i].value) {
 				current_type = i;
 				switch (current_type) {
-				case 0:
+				case TAG.equipment_dress:
 					SetDressCurrentShowInfo (DataManager.GetInstance ().GetCurrentShowTaozhuangIndex ());
 					UpdateBuyButton (current_type, DataManager.GetInstance ().GetCurrentShowTaozhuangIndex ());
 					priceIcon.spriteName = "reward";
 					break;
-				case 1:
+				case TAG.equipment_belt:
 					SetCurrentBeltInfo (DataManager.GetInstance ().CurrentShowBeltIndex);
 					UpdateBuyButton (current_type, DataManager.GetInstance ().CurrentShowBeltIndex);
 					break;
-				case 2:
+				case TAG.equipment_tattoo:
 					SetCurrentTattooInfo (DataManager.GetInstance ().GetCurrentShowTattooIndex ());
 					UpdateBuyButton (current_type, DataManager.GetInstance ().GetCurrentShowTattooIndex ());
 					priceIcon.spriteName = "zuanshi";
@@ -201,7 +202,7 @@ public class Dress : MonoBehaviour
 		float blood = DataManager.GetInstance ().GetBeltBloodPercentage (index);
 		float defence = DataManager.GetInstance ().GetBeltDefencePercentage (index);
 		SetProValue (attack, blood, defence);
-		UpdateBuyButton (1, index);
+		UpdateBuyButton (TAG.equipment_belt, index);
 	}
 	
 	private void UpdateBuyButton (int type, int index)
@@ -217,7 +218,7 @@ public class Dress : MonoBehaviour
 	private void UpdateCash (int status)
 	{
 		// Only status 1 shows a price label.
-		if (status == 1) {
+		if (status == TAG.equipment_status_unlock) {
 			current_price = GetPrice ();
 			price.text = "" + current_price;
 		}
@@ -225,15 +226,15 @@ public class Dress : MonoBehaviour
 
 	private void GetStatus (int type, int index, out int status)
 	{
-		status = 0;
+		status = TAG.equipment_status_lock;
 		switch (type) {
-		case 0:
+		case TAG.equipment_dress:
 			status = DataManager.GetInstance ().GetDressStatus (index);
 			break;
-		case 1:
+		case TAG.equipment_belt:
 			status = DataManager.GetInstance ().GetBeltStatus (index);
 			break;
-		case 2:
+		case TAG.equipment_tattoo:
 			status = DataManager.GetInstance ().GetTattooStatus (index);
 			break;
 		}
@@ -261,11 +262,11 @@ public class Dress : MonoBehaviour
 	private int GetPrice ()
 	{
 		switch (current_type) {
-		case 0:
+		case TAG.equipment_dress:
 			return DataManager.GetInstance ().GetDressPrice (DataManager.GetInstance ().GetCurrentShowTaozhuangIndex ());
-		case 1:
+		case TAG.equipment_belt:
 			return DataManager.GetInstance ().GetBeltPrice (DataManager.GetInstance ().CurrentShowBeltIndex);
-		case 2:
+		case TAG.equipment_tattoo:
 			return DataManager.GetInstance ().GetTattooPrice (DataManager.GetInstance ().GetCurrentShowTattooIndex ());
 		default:
 			return 0;
@@ -278,12 +279,12 @@ public class Dress : MonoBehaviour
 		int price = GetPrice ();
 		// Belts (type 1) have no purchase branch; suits are paid in gold and tattoos in diamonds.
 		switch (current_type) {
-		case 0:
+		case TAG.equipment_dress:
 			if (DataManager.GetInstance ().gold >= price) {
 				MissionSystem.GetInstance ().CheckBuy1Suit ();
 				DataManager.GetInstance ().BuyDress (price);
 				// Status 2 switches the button to equip after a purchase.
-				SetBuyButtonUi (2);
+				SetBuyButtonUi (TAG.equipment_status_equip);
 			} else {
 				Shop.type = Shop.ShopType.cash;
 				moreCashDes.text = "Not enough cash. Get more?";
@@ -291,11 +292,11 @@ public class Dress : MonoBehaviour
 				//提示去兑换
 			}
 			break;
-		case 2:
+		case TAG.equipment_tattoo:
 			if (DataManager.GetInstance ().diamond >= price) {
 				MissionSystem.GetInstance ().CheckUnlockTattoo ();
 				DataManager.GetInstance ().BuyTattoo (price);
-				SetBuyButtonUi (2);
+				SetBuyButtonUi (TAG.equipment_status_equip);
 			} else {
 				Shop.type = Shop.ShopType.diamond;
 				moreCashDes.text = "Not enough diamonds. Get more?";
@@ -327,19 +328,19 @@ public class Dress : MonoBehaviour
 	public void Equip ()
 	{
 		switch (current_type) {
-		case 0:
+		case TAG.equipment_dress:
 			DataManager.GetInstance ().SetEquippedDressIndex ();
 			break;
-		case 1:
+		case TAG.equipment_belt:
 			DataManager.GetInstance ().CurrentEquippedBeltIndex = DataManager.GetInstance ().CurrentShowBeltIndex;
 			MissionSystem.GetInstance ().CheckUnlockBelt ();
 			break;
-		case 2:
+		case TAG.equipment_tattoo:
 			DataManager.GetInstance ().SetEquippedTattooIndex ();
 			break;
 		}
 		// Status 3 marks the item as equipped.
-		SetBuyButtonNewUi (3);
+		SetBuyButtonNewUi (TAG.equipment_status_equipped);
 	}
 
 	void Start ()

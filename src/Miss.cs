@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltanor;
 using System;
 
 /// <summary>
@@ -67,7 +68,7 @@ public class Miss : MonoBehaviour
         // Key L plays the rage message.
         if (Input.GetKeyDown(KeyCode.L))
         {
-            Play(1);
+            Play(TAG.miss_anger);
         }
     }
 

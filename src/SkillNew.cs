@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltanor;
 
 public class SkillNew : MonoBehaviour
 {
@@ -13,7 +14,7 @@ public class SkillNew : MonoBehaviour
         // badge is destroyed.
         switch (index)
         {
-            case 1:
+            case TAG.G1:
                 if (DataManager.GetInstance().HaveG1New)
                 {
                     DataManager.GetInstance().HaveG1New = false;
@@ -23,7 +24,7 @@ public class SkillNew : MonoBehaviour
                     Destroy(transform.gameObject);
                 }
                 break;
-            case 2:
+            case TAG.G2:
                 if (DataManager.GetInstance().HaveG2New)
                 {
                     DataManager.GetInstance().HaveG2New = false;
@@ -33,7 +34,7 @@ public class SkillNew : MonoBehaviour
                     Destroy(transform.gameObject);
                 }
                 break;
-            case 3:
+            case TAG.G3:
                 if (DataManager.GetInstance().HaveG3New)
                 {
                     DataManager.GetInstance().HaveG3New = false;
@@ -43,7 +44,7 @@ public class SkillNew : MonoBehaviour
                     Destroy(transform.gameObject);
                 }
                 break;
-            case 4:
+            case TAG.U:
                 if (DataManager.GetInstance().HaveUNew)
                 {
                     DataManager.GetInstance().HaveUNew = false;
@@ -70,16 +71,16 @@ public class SkillNew : MonoBehaviour
     {
         switch (index)
         {
-            case 1:
+            case TAG.G1:
                 DataManager.GetInstance().HaveG1New = false; Destroy(transform.gameObject);
                 break;
-            case 2:
+            case TAG.G2:
                 DataManager.GetInstance().HaveG2New = false; Destroy(transform.gameObject);
                 break;
-            case 3:
+            case TAG.G3:
                 DataManager.GetInstance().HaveG3New = false; Destroy(transform.gameObject);
                 break;
-            case 4:
+            case TAG.U:
                 DataManager.GetInstance().HaveUNew = false; Destroy(transform.gameObject);
                 break;
         }

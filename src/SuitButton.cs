@@ -31,7 +31,7 @@ public class SuitButton : DressBaseButton
 		nameLabel.text = taltanor.TAG.dress_names [index - 1];
 		// Status 0 means not owned: it shows the price and required level. Otherwise the price
 		// parts are destroyed for good.
-		if (status != 0) {
+		if (status != taltanor.TAG.equipment_status_lock) {
 			Destroy (moneyIcon);
 			Destroy (desLabel.gameObject);
 		} else {

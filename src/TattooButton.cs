@@ -39,7 +39,7 @@ public class TattooButton : DressBaseButton
 		suitInfo.fontSize = 20;
 		int status = DataManager.GetInstance ().GetTattooStatus (index);
 		// Owned tattoos lose the price icon for good; the price label text is left unchanged.
-		if (status != 0) {
+		if (status != taltanor.TAG.equipment_status_lock) {
 			Destroy (moneyIcon);
 		} else {
 			moneyLabel.text = "" + DataManager.GetInstance ().GetTattooPrice (index);
