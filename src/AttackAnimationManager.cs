@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltanor;
 
 /// <summary>
 /// Gives the clip names of the attacks and of the matching reactions. Each (type, index, step)
@@ -12,8 +13,6 @@ public class AttackAnimationManager
     private const string attack_ = "taltanor_attack_";
     private const string beAttacked_ = "taltanor_beattacked_";
     private const string miss_ = "miss";
-
-    private const int attack_failed = -1;
 
     public static AttackAnimationManager GetInstance()
     {
@@ -31,7 +30,7 @@ public class AttackAnimationManager
 
     public string GetAttackSkillName(int type, int index, int step)
     {
-        if (type == attack_failed)
+        if (type == TAG.ATTACK_FAILED)
         {
             return attack_ + miss_;
         }

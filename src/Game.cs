@@ -47,7 +47,6 @@ public class Game : MonoBehaviour
 
     private bool g1Step2HelpShown;
 
-    private const int pin_type = 5;
     private const int random_type_max = 5;
     private const float attack_distance_limit = 1.3f;
     private const float attack_distance_limit_near = 0.2f;
@@ -124,7 +123,7 @@ public class Game : MonoBehaviour
     private void CheckPin(MCharacter attacker, MCharacter defender)
     {
         if (attacker.fsm.CurrentStateID == StateID.Attack
-            && attacker.CurrentAttackType == pin_type
+            && attacker.CurrentAttackType == TAG.P
             && defender.IsHpEmpty()
             && defender.fsm.CurrentStateID == StateID.BeAttacked)
         {
@@ -239,7 +238,7 @@ public class Game : MonoBehaviour
 
             if (hero.IsHpEmpty())
             {
-                enermy.UpdateAttackType(pin_type);
+                enermy.UpdateAttackType(TAG.P);
             }
             else
             {
